@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 namespace RolePlaying
 {
     /// <summary>
-    /// Ball for the breakout mini-game. Velocity is in pixels per millisecond of real elapsed time,
+    /// Ball for the breakout mini-game. Velocity is in pixels per millisecond of game time,
     /// and negative Y moves up the screen.
     /// </summary>
     class BreakoutBall
@@ -76,8 +76,8 @@ namespace RolePlaying
             if (alive)
             {
                 // Step is velocity times elapsed time, so 0.2 over 16 ms moves 3.2 pixels.
-                position.X += velocity.X * (float)gameTime.ElapsedRealTime.TotalMilliseconds;
-                position.Y += velocity.Y * (float)gameTime.ElapsedRealTime.TotalMilliseconds;
+                position.X += velocity.X * (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+                position.Y += velocity.Y * (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                 // Rebuilt after moving so CollideWith tests the new position. Coordinates are
                 // truncated to whole pixels.
                 rect = new Rectangle((int)position.X, (int)position.Y, image.Width, image.Height);

@@ -108,7 +108,7 @@ namespace RolePlaying
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             spriteBatch.Draw(backgroundTexture, viewportRect, Color.White);
             // Read before this frame's life loss further down, so the label can show one more life
             // for a frame.

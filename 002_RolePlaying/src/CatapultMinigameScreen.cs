@@ -1,11 +1,8 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Net;
-using Microsoft.Xna.Framework.Storage;
 
 using RolePlayingGameData;
 
@@ -96,7 +93,7 @@ namespace RolePlaying
 
         public override void Draw(GameTime gameTime)
         {
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             spriteBatch.Draw(backgroundTexture, viewportRect, Color.White);
             spriteBatch.Draw(enemy.image, enemy.position, Color.White);
             spriteBatch.Draw(player.image, player.position, Color.White);

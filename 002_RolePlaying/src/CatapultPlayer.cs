@@ -76,7 +76,7 @@ namespace RolePlaying
             if (alive)
             {
                 //좌우이동 계산
-                position.X += (float)(velocity.X * gameTime.ElapsedRealTime.TotalMilliseconds);
+                position.X += (float)(velocity.X * gameTime.ElapsedGameTime.TotalMilliseconds);
                 // Movement is velocity times elapsed milliseconds, so 0.2 over 16 ms moves 3.2
                 // pixels. X is then kept within 0 to 300 whatever the viewport, and Y never
                 // changes here.

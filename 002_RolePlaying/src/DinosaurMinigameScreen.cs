@@ -151,7 +151,7 @@ namespace RolePlaying
             // This method also runs the game logic: collisions, movement and the win and loss
             // checks all happen here between Begin and End, so every frame's rules depend on Draw
             // being called.
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             spriteBatch.Draw(backgroundTexture, viewportRect, Color.White);
 
             foreach (DinoDinosaur enemy in enemies)
@@ -312,6 +312,7 @@ namespace RolePlaying
             if (state)
             {
                 Session.RemoveMinigames(minigameEntry); //Stop players from playing this minigame again.
+                UpdateOutsideData();
             }
             return state;
         }

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -153,7 +152,7 @@ namespace RolePlaying
         public override void Draw(GameTime gameTime)
         {
            //setup spriteBatch
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
             // draw background
             spriteBatch.Draw(backgroundTexture, viewportRect, Color.White);
@@ -236,9 +235,14 @@ namespace RolePlaying
         /// </summary>
         public bool gameWon()
         {
-            bool won = false;
+            // Won once no letter of the word is still hidden.
+            bool won = !underscoreWord.Contains("_");
 
-            if (won) Session.RemoveMinigames(minigameEntry);
+            if (won)
+            {
+                Session.RemoveMinigames(minigameEntry);
+                Session.miniGameSuccess = true;
+            }
             return won;
         }
 
@@ -248,7 +252,8 @@ namespace RolePlaying
         /// </summary>
         public bool gameLost()
         {
-            bool lost = false;
+            // Lost once six different wrong letters have been typed.
+            bool lost = score >= 6;
            
            return lost;
         }

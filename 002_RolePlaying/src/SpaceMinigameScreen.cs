@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -135,7 +134,7 @@ namespace RolePlaying
             {
                     // Draw also runs the game: movement, collisions, firing and the win/lose
                     // checks all happen here once per frame.
-                    this.spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+                    this.spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
                     // draw the background
                     this.spriteBatch.Draw(
@@ -163,7 +162,7 @@ namespace RolePlaying
 
                         }
 
-                        spriteBatch.Draw(player.image, player.position, Microsoft.Xna.Framework.Graphics.Color.White);
+                        spriteBatch.Draw(player.image, player.position, Color.White);
                         if (pause == false)
                         {
                             player.Update(gameTime, viewportRect);
@@ -196,7 +195,7 @@ namespace RolePlaying
                             
                         }
 
-                        spriteBatch.Draw(player.image, player.position, Microsoft.Xna.Framework.Graphics.Color.White);
+                        spriteBatch.Draw(player.image, player.position, Color.White);
                         if (pause == false)
                         {
                             player.Update(gameTime, viewportRect);
@@ -229,7 +228,7 @@ namespace RolePlaying
                             boss.velocity.Y *= -1;
                         }
 
-                        this.spriteBatch.Draw(boss.image, boss.position, Microsoft.Xna.Framework.Graphics.Color.White);
+                        this.spriteBatch.Draw(boss.image, boss.position, Color.White);
                         bossDrawingUpdates(gameTime, boss);
                     }
 
@@ -298,7 +297,7 @@ namespace RolePlaying
                             if (pause == false)
                             {
                                 // draw the missile
-                                spriteBatch.Draw(missile.image, new Vector2(missile.rect.X, missile.rect.Y), Microsoft.Xna.Framework.Graphics.Color.White);
+                                spriteBatch.Draw(missile.image, new Vector2(missile.rect.X, missile.rect.Y), Color.White);
                             }
                         }
                     }
@@ -317,13 +316,13 @@ namespace RolePlaying
                         if (pause == false)
                         {
                             // draw the missile
-                            spriteBatch.Draw(player.missile.image, new Vector2(player.missile.rect.X, player.missile.rect.Y), Microsoft.Xna.Framework.Graphics.Color.White);
+                            spriteBatch.Draw(player.missile.image, new Vector2(player.missile.rect.X, player.missile.rect.Y), Color.White);
                         }
                     }
                 }
                 if (boss.alive)
                 {
-                    spriteBatch.Draw(boss.image, new Vector2(boss.rect.X, boss.rect.Y), Microsoft.Xna.Framework.Graphics.Color.White);
+                    spriteBatch.Draw(boss.image, new Vector2(boss.rect.X, boss.rect.Y), Color.White);
                 }
                     
                 
@@ -359,7 +358,7 @@ namespace RolePlaying
                         if (pause == false)
                         {
                             // draw the missile
-                            spriteBatch.Draw(ship.missile.image, new Vector2(ship.missile.rect.X, ship.missile.rect.Y), Microsoft.Xna.Framework.Graphics.Color.White);
+                            spriteBatch.Draw(ship.missile.image, new Vector2(ship.missile.rect.X, ship.missile.rect.Y), Color.White);
                         }
                     }
                 }
@@ -377,7 +376,7 @@ namespace RolePlaying
                         if (pause == false)
                         {
                             // draw the missile
-                            spriteBatch.Draw(player.missile.image, new Vector2(player.missile.rect.X, player.missile.rect.Y), Microsoft.Xna.Framework.Graphics.Color.White);
+                            spriteBatch.Draw(player.missile.image, new Vector2(player.missile.rect.X, player.missile.rect.Y), Color.White);
                         }
                     }
                 }
@@ -385,7 +384,7 @@ namespace RolePlaying
                 {
                     onBoss = false;
                     // draw the enemy
-                    spriteBatch.Draw(ship.image, new Vector2(ship.rect.X, ship.rect.Y), Microsoft.Xna.Framework.Graphics.Color.White);
+                    spriteBatch.Draw(ship.image, new Vector2(ship.rect.X, ship.rect.Y), Color.White);
                 }
 
                 // A paused game freezes ship movement and firing.

@@ -104,8 +104,8 @@ namespace RolePlaying
         {
             if (alive)
             {
-                position.X += velocity.X * (float)gameTime.ElapsedRealTime.TotalMilliseconds;
-                position.Y += velocity.Y * (float)gameTime.ElapsedRealTime.TotalMilliseconds;
+                position.X += velocity.X * (float)gameTime.ElapsedGameTime.TotalMilliseconds;
+                position.Y += velocity.Y * (float)gameTime.ElapsedGameTime.TotalMilliseconds;
                 rect = new Rectangle((int)position.X, (int)position.Y, image.Width, image.Height);
                 if (!enemyShot)
                 {

@@ -122,10 +122,10 @@ namespace RolePlaying
 
         public override void Draw(GameTime gameTime)
         {            
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
-            // Real elapsed time drives the turn cooldown, counted down in Draw rather than in an
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
+            // Elapsed game time drives the turn cooldown, counted down in Draw rather than in an
             // update method.
-            timeToMove -= (float)gameTime.ElapsedRealTime.TotalSeconds;
+            timeToMove -= (float)gameTime.ElapsedGameTime.TotalSeconds;
             spriteBatch.Draw(backgroundTexture, viewportRect, Color.White);
             TrainPiece curr = player.head;
             spriteBatch.Draw(curr.getImage(), new Vector2(curr.rect.X, curr.rect.Y), Color.White);
@@ -167,8 +167,8 @@ namespace RolePlaying
                 player.Update(gameTime, viewportRect);
             }
             spriteBatch.DrawString(Fonts.HeaderFont, "Length: " + player.length.ToString(), new Vector2(scoreDrawPoint.X * viewportRect.Width, scoreDrawPoint.Y * viewportRect.Height), Color.Yellow);
-            // Win and loss are mutually exclusive once the train is dead. Unlike the breakout
-            // screen, Draw never sets `Session.miniGameSuccess` here.
+            // Win and loss are mutually exclusive once the train is dead. A win reports itself in
+            // `Session.miniGameSuccess` through gameWon.
             if (gameWon())
             {
                 spriteBatch.DrawString(Fonts.HeaderFont, "You had a long enough train! Press RETURN to exit.", new Vector2(winDrawPoint.X * viewportRect.Width, winDrawPoint.Y * viewportRect.Height), Color.Yellow);
@@ -260,10 +260,13 @@ namespace RolePlaying
         {
             // A win is only decided once the train has died, and only if it was long enough by
             // then.
-            bool wonGame = (player.longEnough() && !player.isAlive);
+            bool wonGame = (player.longEnough() && !player.IsAlive());
 
             if (wonGame)
+            {
                 Session.RemoveMinigames(minigameEntry);
+                UpdateOutsideData();
+            }
 
             return wonGame;
         }
