@@ -1,0 +1,159 @@
+using DinoUtility;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace RolePlaying.Tests
+{
+    public class DinosaurTrainTests
+    {
+        static bool InSession(string contentName)
+        {
+            return Session.Minigames.Exists(entry => entry.ContentName == contentName);
+        }
+
+        /// <summary>
+        /// Opens the dinosaur minigame with every dinosaur and fruit put far off to the right.
+        /// </summary>
+        static DinosaurMinigameScreen OpenDinosaur(TestGame test)
+        {
+            test.Press(Keys.Enter);
+            DinosaurMinigameScreen screen = Assert.IsType<DinosaurMinigameScreen>(test.Top);
+            foreach (DinoDinosaur dinosaur in TestGame.Get<DinoDinosaur[]>(screen, "enemies"))
+            {
+                dinosaur.putEnemyAt(5000, 0);
+            }
+            foreach (DinoFruit fruit in TestGame.Get<DinoFruit[]>(screen, "fruits"))
+            {
+                fruit.putFruitAt(5000, 0);
+            }
+            return screen;
+        }
+
+        [Fact]
+        public void DinosaurIsWonByEatingEnoughFruit()
+        {
+            using (TestGame test = new TestGame("Dinosaur"))
+            {
+                DinosaurMinigameScreen screen = OpenDinosaur(test);
+                DinoPlayer player = TestGame.Get<DinoPlayer>(screen, "player");
+                DinoFruit fruit = TestGame.Get<DinoFruit[]>(screen, "fruits")[0];
+                for (int eaten = 1; eaten <= 10; eaten++)
+                {
+                    Assert.False(screen.success);
+                    fruit.putFruitAt((int)player.position.X, (int)player.position.Y);
+                    test.Frames(1);
+                    Assert.Equal(eaten, player.fruits);
+                    Assert.False(fruit.alive);
+                }
+                Assert.True(screen.success);
+                Assert.True(Session.miniGameSuccess);
+                Assert.False(InSession("Dinosaur"));
+            }
+        }
+
+        [Fact]
+        public void DinosaurPlayerStaysInViewAndLosesWithItsLastLife()
+        {
+            using (TestGame test = new TestGame("Dinosaur"))
+            {
+                DinosaurMinigameScreen screen = OpenDinosaur(test);
+                DinoPlayer player = TestGame.Get<DinoPlayer>(screen, "player");
+                DinoDinosaur dinosaur = TestGame.Get<DinoDinosaur[]>(screen, "enemies")[0];
+                TestGame.Hold(Keys.Up);
+                test.Frames(60);
+                TestGame.Hold();
+                Assert.Equal(0, player.position.Y);
+
+                for (int lives = 2; lives >= 0; lives--)
+                {
+                    dinosaur.putEnemyAt((int)player.position.X, (int)player.position.Y);
+                    test.Frames(1);
+                    Assert.Equal(lives, player.lives);
+                }
+                Assert.True(screen.gameLost());
+                Assert.False(screen.success);
+                Assert.True(InSession("Dinosaur"));
+            }
+        }
+
+        /// <summary>
+        /// Puts the piece waiting on the board under the train's head.
+        /// </summary>
+        static void PickUp(TestGame test, TrainMinigameScreen screen, TrainPlayer player)
+        {
+            TrainPiece onBoard = TestGame.Get<TrainPiece>(screen, "onBoard");
+            onBoard.rect = player.head.rect;
+            test.Frames(1);
+            Assert.NotSame(onBoard, TestGame.Get<TrainPiece>(screen, "onBoard"));
+        }
+
+        [Fact]
+        public void TrainGrowsWithEachPieceAndItsPiecesFollowTheHeadTouching()
+        {
+            using (TestGame test = new TestGame("Train"))
+            {
+                test.Press(Keys.Enter);
+                TrainMinigameScreen screen = Assert.IsType<TrainMinigameScreen>(test.Top);
+                TrainPlayer player = TestGame.Get<TrainPlayer>(screen, "player");
+                Assert.Equal(3, player.length);
+                float startX = player.head.position.X;
+                for (int length = 4; length <= 6; length++)
+                {
+                    PickUp(test, screen, player);
+                    Assert.Equal(length, player.length);
+                }
+                test.Frames(20);
+                Assert.True(player.head.position.X < startX);
+
+                test.Press(Keys.Up);
+                test.Frames(30);
+                Assert.Same(test.Game.Content.Load<Texture2D>(@"TrainMinigame\TrainHeadUp"), player.head.getImage());
+                int pieces = 1;
+                TrainPiece piece = player.head;
+                for (; piece.prev != null; piece = piece.prev)
+                {
+                    Assert.Same(piece, piece.prev.next);
+                    Assert.Equal(32, Vector2.Distance(piece.position, piece.prev.position), 2);
+                    pieces++;
+                }
+                Assert.Equal(6, pieces);
+                Assert.Same(test.Game.Content.Load<Texture2D>(@"TrainMinigame\TrainBody"), piece.getImage());
+                Assert.True(player.IsAlive());
+            }
+        }
+
+        [Fact]
+        public void TrainCrashingShortIsLostAndCrashingLongEnoughIsWon()
+        {
+            using (TestGame test = new TestGame("Train"))
+            {
+                test.Press(Keys.Enter);
+                TrainMinigameScreen screen = Assert.IsType<TrainMinigameScreen>(test.Top);
+                TestGame.Get<TrainPlayer>(screen, "player").head.position.X = 2;
+                test.Frames(1);
+                Assert.True(screen.gameLost());
+                Assert.False(screen.success);
+                test.Press(Keys.Enter);
+                test.Press(Keys.Enter);
+                Assert.IsType<MinigameScreen>(test.Top);
+
+                test.Press(Keys.Enter);
+                screen = Assert.IsType<TrainMinigameScreen>(test.Top);
+                TrainPlayer player = TestGame.Get<TrainPlayer>(screen, "player");
+                while (player.length < 10)
+                {
+                    PickUp(test, screen, player);
+                }
+                Assert.False(screen.success);
+                player.head.position.Y = 2;
+                test.Frames(1);
+                Assert.False(player.IsAlive());
+                Assert.True(screen.success);
+                Assert.True(Session.miniGameSuccess);
+                Assert.False(InSession("Train"));
+            }
+        }
+    }
+}

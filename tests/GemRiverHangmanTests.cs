@@ -1,0 +1,150 @@
+using System.Linq;
+using System.Threading;
+using Microsoft.Xna.Framework.Input;
+using Xunit;
+
+namespace RolePlaying.Tests
+{
+    public class GemRiverHangmanTests
+    {
+        static bool InSession(string contentName)
+        {
+            return Session.Minigames.Exists(entry => entry.ContentName == contentName);
+        }
+
+        /// <summary>
+        /// Presses the arrows that bring the cursor, which wraps at the edges, to the cell.
+        /// </summary>
+        static void MoveCursor(TestGame test, GameScreen screen, int x, int y)
+        {
+            while (TestGame.Get<int>(screen, "selectedtilex") != x)
+            {
+                test.Press(Keys.Right);
+            }
+            while (TestGame.Get<int>(screen, "selectedtiley") != y)
+            {
+                test.Press(Keys.Down);
+            }
+        }
+
+        [Fact]
+        public void GemSwapLiningUpThreeScoresClearsThemAndTheBoardRefills()
+        {
+            using (TestGame test = new TestGame("Gem"))
+            {
+                test.Press(Keys.Enter);
+                GemMinigameScreen screen = Assert.IsType<GemMinigameScreen>(test.Top);
+                GemTile[,] board = TestGame.Get<GemTile[,]>(screen, "board");
+                while (screen.EmptySpace())
+                {
+                    Thread.Sleep(100);
+                }
+                // No two neighbours alike, but for the three gems of type 1.
+                for (int x = 0; x < 8; x++)
+                {
+                    for (int y = 0; y < 8; y++)
+                    {
+                        board[x, y].gemtype = 2 + (x + 2 * y) % 6;
+                    }
+                }
+                board[0, 2].gemtype = 1;
+                board[1, 2].gemtype = 1;
+                board[2, 3].gemtype = 1;
+                TestGame.Set(screen, "score", 0);
+
+                MoveCursor(test, screen, 2, 2);
+                test.Press(Keys.Space);
+                Assert.True(board[2, 2].chosen);
+                Assert.Equal(0, TestGame.Get<int>(screen, "score"));
+                test.Press(Keys.Down);
+                TestGame.Hold(Keys.Space);
+                test.Frames(1);
+                Assert.Equal(3, TestGame.Get<int>(screen, "score"));
+                Assert.Equal(new[] { 0, 0, 0, 2 },
+                    new[] { board[0, 2].gemtype, board[1, 2].gemtype, board[2, 2].gemtype, board[2, 3].gemtype });
+                TestGame.Hold();
+
+                for (int wait = 0; wait < 50 && screen.EmptySpace(); wait++)
+                {
+                    Thread.Sleep(100);
+                }
+                Assert.All(board.Cast<GemTile>(), tile => Assert.InRange(tile.gemtype, 1, 7));
+                // The gems above the cleared ones dropped one row.
+                Assert.Equal(new[] { 2, 4, 4, 6 },
+                    new[] { board[0, 1].gemtype, board[0, 2].gemtype, board[2, 1].gemtype, board[2, 2].gemtype });
+            }
+        }
+
+        /// <summary>
+        /// Turns over the two tiles, then waits for the game to take or turn back the pair.
+        /// </summary>
+        static void FlipPair(TestGame test, RiverMinigameScreen screen, int[] first, int[] second)
+        {
+            MoveCursor(test, screen, first[0], first[1]);
+            test.Press(Keys.Space);
+            MoveCursor(test, screen, second[0], second[1]);
+            test.Press(Keys.Space);
+            Thread.Sleep(1400);
+            test.Frames(1);
+        }
+
+        [Fact]
+        public void RiverPairsAreMatchedOrTurnedBackAndAClearedGridIsWon()
+        {
+            using (TestGame test = new TestGame("River"))
+            {
+                test.Press(Keys.Enter);
+                RiverMinigameScreen screen = Assert.IsType<RiverMinigameScreen>(test.Top);
+                TileObject[,] tiles = TestGame.Get<TileObject[,]>(screen, "tiles");
+                int[][] cells = Enumerable.Range(0, 36).Select(i => new[] { i % 6, i / 6 }).ToArray();
+                int[] first = cells[0];
+                int[] twin = cells.Single(c => c != first && tiles[c[0], c[1]].idNumber == tiles[0, 0].idNumber);
+                int[] other = cells.First(c => tiles[c[0], c[1]].idNumber != tiles[0, 0].idNumber);
+
+                FlipPair(test, screen, first, other);
+                Assert.False(tiles[0, 0].flipped || tiles[0, 0].matched);
+                Assert.False(tiles[other[0], other[1]].flipped || tiles[other[0], other[1]].matched);
+
+                FlipPair(test, screen, first, twin);
+                Assert.True(tiles[0, 0].matched && tiles[twin[0], twin[1]].matched);
+                Assert.Equal(1, TestGame.Get<int>(screen, "score"));
+                Assert.False(screen.success);
+
+                int[] otherTwin = cells.Single(c => c != other && tiles[c[0], c[1]].idNumber == tiles[other[0], other[1]].idNumber);
+                foreach (TileObject tile in tiles)
+                {
+                    tile.matched = tile != tiles[other[0], other[1]] && tile != tiles[otherTwin[0], otherTwin[1]];
+                }
+                FlipPair(test, screen, other, otherTwin);
+                Assert.True(screen.success);
+                Assert.True(Session.miniGameSuccess);
+                Assert.False(InSession("River"));
+            }
+        }
+
+        [Fact]
+        public void HangmanRevealsTypedLettersAndSixWrongLettersLoseIt()
+        {
+            using (TestGame test = new TestGame("Hangman"))
+            {
+                test.Press(Keys.Enter);
+                HangmanMinigameScreen screen = Assert.IsType<HangmanMinigameScreen>(test.Top);
+                string word = TestGame.Get<string>(screen, "currentWord");
+                test.Press((Keys)char.ToUpperInvariant(word[1]));
+                Assert.Equal(word[1], TestGame.Get<string>(screen, "underscoreWord")[2]);
+
+                Keys[] wrong = "BCFJKQWXZ".Where(letter => !word.ToUpperInvariant().Contains(letter)).Select(letter => (Keys)letter).ToArray();
+                test.Press(wrong[0]);
+                test.Press(wrong[0]);
+                for (int i = 1; i < 6; i++)
+                {
+                    Assert.False(screen.gameLost());
+                    test.Press(wrong[i]);
+                }
+                Assert.True(screen.gameLost());
+                Assert.False(screen.gameWon());
+                Assert.False(screen.success);
+            }
+        }
+    }
+}
