@@ -6,18 +6,12 @@ namespace RolePlaying.Tests
 {
     public class BreakoutSpaceTests
     {
-        static bool InSession(string contentName)
-        {
-            return Session.Minigames.Exists(entry => entry.ContentName == contentName);
-        }
-
         [Fact]
         public void BreakoutIsWonWhenTheBallHitsTheLastPiece()
         {
             using (TestGame test = new TestGame("Breakout"))
             {
-                test.Press(Keys.Enter);
-                BreakoutMinigameScreen screen = Assert.IsType<BreakoutMinigameScreen>(test.Top);
+                BreakoutMinigameScreen screen = test.Open<BreakoutMinigameScreen>();
                 BreakoutPiece[] pieces = TestGame.Get<BreakoutPiece[]>(screen, "pieces");
                 Assert.Equal(27, pieces.Length);
                 Assert.All(pieces, piece => Assert.True(piece.position.Y + piece.image.Height < 230));
@@ -36,7 +30,7 @@ namespace RolePlaying.Tests
                 Assert.True(ball.velocity.Y > 0);
                 Assert.True(screen.success);
                 Assert.True(Session.miniGameSuccess);
-                Assert.False(InSession("Breakout"));
+                Assert.False(TestGame.InSession("Breakout"));
 
                 test.Press(Keys.Enter);
                 Assert.Equal("You succeeded at Radiocarbon Lab!", Assert.IsType<AnswerScreen>(Assert.Single(test.Screens)).DialogueText);
@@ -48,8 +42,7 @@ namespace RolePlaying.Tests
         {
             using (TestGame test = new TestGame("Breakout"))
             {
-                test.Press(Keys.Enter);
-                BreakoutMinigameScreen screen = Assert.IsType<BreakoutMinigameScreen>(test.Top);
+                BreakoutMinigameScreen screen = test.Open<BreakoutMinigameScreen>();
                 BreakoutPlayer player = TestGame.Get<BreakoutPlayer>(screen, "player");
                 TestGame.Hold(Keys.Left);
                 test.Frames(60);
@@ -68,7 +61,7 @@ namespace RolePlaying.Tests
                 test.Press(Keys.Enter);
                 Assert.IsType<AnswerScreen>(test.Top);
                 Assert.False(Session.miniGameSuccess);
-                Assert.True(InSession("Breakout"));
+                Assert.True(TestGame.InSession("Breakout"));
             }
         }
 
@@ -77,8 +70,7 @@ namespace RolePlaying.Tests
         {
             using (TestGame test = new TestGame("Space"))
             {
-                test.Press(Keys.Enter);
-                SpaceMinigameScreen screen = Assert.IsType<SpaceMinigameScreen>(test.Top);
+                SpaceMinigameScreen screen = test.Open<SpaceMinigameScreen>();
                 SpacePlayer player = TestGame.Get<SpacePlayer>(screen, "player");
                 SpaceBoss boss = TestGame.Get<SpaceBoss>(screen, "boss");
                 SpaceEnemy[] enemies = TestGame.Get<SpaceEnemy[]>(screen, "enemies");
@@ -111,7 +103,7 @@ namespace RolePlaying.Tests
                 }
                 Assert.True(screen.success);
                 Assert.True(Session.miniGameSuccess);
-                Assert.False(InSession("Space"));
+                Assert.False(TestGame.InSession("Space"));
             }
         }
 
@@ -120,8 +112,7 @@ namespace RolePlaying.Tests
         {
             using (TestGame test = new TestGame("Space"))
             {
-                test.Press(Keys.Enter);
-                SpaceMinigameScreen screen = Assert.IsType<SpaceMinigameScreen>(test.Top);
+                SpaceMinigameScreen screen = test.Open<SpaceMinigameScreen>();
                 SpacePlayer player = TestGame.Get<SpacePlayer>(screen, "player");
                 SpaceEnemy shooter = TestGame.Get<SpaceEnemy[]>(screen, "enemies")[0];
                 TestGame.Hold(Keys.Right);
@@ -143,7 +134,7 @@ namespace RolePlaying.Tests
 
                 test.Press(Keys.Enter);
                 Assert.IsType<AnswerScreen>(test.Top);
-                Assert.True(InSession("Space"));
+                Assert.True(TestGame.InSession("Space"));
             }
         }
     }

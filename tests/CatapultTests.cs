@@ -6,12 +6,6 @@ namespace RolePlaying.Tests
 {
     public class CatapultTests
     {
-        static CatapultMinigameScreen Open(TestGame test)
-        {
-            test.Press(Keys.Enter);
-            return Assert.IsType<CatapultMinigameScreen>(test.Top);
-        }
-
         /// <summary>
         /// Runs frames while the boulder flies, until it lands or the game ends.
         /// </summary>
@@ -28,7 +22,7 @@ namespace RolePlaying.Tests
         {
             using (TestGame test = new TestGame("Catapult"))
             {
-                CatapultMinigameScreen screen = Open(test);
+                CatapultMinigameScreen screen = test.Open<CatapultMinigameScreen>();
                 CatapultPlayer player = TestGame.Get<CatapultPlayer>(screen, "player");
                 CatapultEnemy enemy = TestGame.Get<CatapultEnemy>(screen, "enemy");
                 player.angle = 45;
@@ -39,7 +33,7 @@ namespace RolePlaying.Tests
                 Assert.False(enemy.isAlive());
                 Assert.True(screen.success);
                 Assert.True(Session.miniGameSuccess);
-                Assert.False(Session.Minigames.Exists(entry => entry.ContentName == "Catapult"));
+                Assert.False(TestGame.InSession("Catapult"));
             }
         }
 
@@ -48,7 +42,7 @@ namespace RolePlaying.Tests
         {
             using (TestGame test = new TestGame("Catapult"))
             {
-                CatapultMinigameScreen screen = Open(test);
+                CatapultMinigameScreen screen = test.Open<CatapultMinigameScreen>();
                 CatapultPlayer player = TestGame.Get<CatapultPlayer>(screen, "player");
                 CatapultEnemy enemy = TestGame.Get<CatapultEnemy>(screen, "enemy");
                 player.angle = 45;
@@ -71,7 +65,7 @@ namespace RolePlaying.Tests
         {
             using (TestGame test = new TestGame("Catapult"))
             {
-                CatapultMinigameScreen screen = Open(test);
+                CatapultMinigameScreen screen = test.Open<CatapultMinigameScreen>();
                 CatapultPlayer player = TestGame.Get<CatapultPlayer>(screen, "player");
                 CatapultEnemy enemy = TestGame.Get<CatapultEnemy>(screen, "enemy");
                 TestGame.Set(screen, "myTurn", false);
@@ -84,7 +78,7 @@ namespace RolePlaying.Tests
                 Assert.False(screen.success);
                 test.Press(Keys.Enter);
                 Assert.IsType<AnswerScreen>(test.Top);
-                Assert.True(Session.Minigames.Exists(entry => entry.ContentName == "Catapult"));
+                Assert.True(TestGame.InSession("Catapult"));
             }
         }
     }

@@ -8,18 +8,12 @@ namespace RolePlaying.Tests
 {
     public class DinosaurTrainTests
     {
-        static bool InSession(string contentName)
-        {
-            return Session.Minigames.Exists(entry => entry.ContentName == contentName);
-        }
-
         /// <summary>
         /// Opens the dinosaur minigame with every dinosaur and fruit put far off to the right.
         /// </summary>
         static DinosaurMinigameScreen OpenDinosaur(TestGame test)
         {
-            test.Press(Keys.Enter);
-            DinosaurMinigameScreen screen = Assert.IsType<DinosaurMinigameScreen>(test.Top);
+            DinosaurMinigameScreen screen = test.Open<DinosaurMinigameScreen>();
             foreach (DinoDinosaur dinosaur in TestGame.Get<DinoDinosaur[]>(screen, "enemies"))
             {
                 dinosaur.putEnemyAt(5000, 0);
@@ -49,7 +43,7 @@ namespace RolePlaying.Tests
                 }
                 Assert.True(screen.success);
                 Assert.True(Session.miniGameSuccess);
-                Assert.False(InSession("Dinosaur"));
+                Assert.False(TestGame.InSession("Dinosaur"));
             }
         }
 
@@ -74,7 +68,7 @@ namespace RolePlaying.Tests
                 }
                 Assert.True(screen.gameLost());
                 Assert.False(screen.success);
-                Assert.True(InSession("Dinosaur"));
+                Assert.True(TestGame.InSession("Dinosaur"));
             }
         }
 
@@ -94,8 +88,7 @@ namespace RolePlaying.Tests
         {
             using (TestGame test = new TestGame("Train"))
             {
-                test.Press(Keys.Enter);
-                TrainMinigameScreen screen = Assert.IsType<TrainMinigameScreen>(test.Top);
+                TrainMinigameScreen screen = test.Open<TrainMinigameScreen>();
                 TrainPlayer player = TestGame.Get<TrainPlayer>(screen, "player");
                 Assert.Equal(3, player.length);
                 float startX = player.head.position.X;
@@ -129,8 +122,7 @@ namespace RolePlaying.Tests
         {
             using (TestGame test = new TestGame("Train"))
             {
-                test.Press(Keys.Enter);
-                TrainMinigameScreen screen = Assert.IsType<TrainMinigameScreen>(test.Top);
+                TrainMinigameScreen screen = test.Open<TrainMinigameScreen>();
                 TestGame.Get<TrainPlayer>(screen, "player").head.position.X = 2;
                 test.Frames(1);
                 Assert.True(screen.gameLost());
@@ -139,8 +131,7 @@ namespace RolePlaying.Tests
                 test.Press(Keys.Enter);
                 Assert.IsType<MinigameScreen>(test.Top);
 
-                test.Press(Keys.Enter);
-                screen = Assert.IsType<TrainMinigameScreen>(test.Top);
+                screen = test.Open<TrainMinigameScreen>();
                 TrainPlayer player = TestGame.Get<TrainPlayer>(screen, "player");
                 while (player.length < 10)
                 {
@@ -152,7 +143,7 @@ namespace RolePlaying.Tests
                 Assert.False(player.IsAlive());
                 Assert.True(screen.success);
                 Assert.True(Session.miniGameSuccess);
-                Assert.False(InSession("Train"));
+                Assert.False(TestGame.InSession("Train"));
             }
         }
     }

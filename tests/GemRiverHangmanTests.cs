@@ -7,11 +7,6 @@ namespace RolePlaying.Tests
 {
     public class GemRiverHangmanTests
     {
-        static bool InSession(string contentName)
-        {
-            return Session.Minigames.Exists(entry => entry.ContentName == contentName);
-        }
-
         /// <summary>
         /// Presses the arrows that bring the cursor, which wraps at the edges, to the cell.
         /// </summary>
@@ -32,8 +27,7 @@ namespace RolePlaying.Tests
         {
             using (TestGame test = new TestGame("Gem"))
             {
-                test.Press(Keys.Enter);
-                GemMinigameScreen screen = Assert.IsType<GemMinigameScreen>(test.Top);
+                GemMinigameScreen screen = test.Open<GemMinigameScreen>();
                 GemTile[,] board = TestGame.Get<GemTile[,]>(screen, "board");
                 while (screen.EmptySpace())
                 {
@@ -93,8 +87,7 @@ namespace RolePlaying.Tests
         {
             using (TestGame test = new TestGame("River"))
             {
-                test.Press(Keys.Enter);
-                RiverMinigameScreen screen = Assert.IsType<RiverMinigameScreen>(test.Top);
+                RiverMinigameScreen screen = test.Open<RiverMinigameScreen>();
                 TileObject[,] tiles = TestGame.Get<TileObject[,]>(screen, "tiles");
                 int[][] cells = Enumerable.Range(0, 36).Select(i => new[] { i % 6, i / 6 }).ToArray();
                 int[] first = cells[0];
@@ -118,7 +111,7 @@ namespace RolePlaying.Tests
                 FlipPair(test, screen, other, otherTwin);
                 Assert.True(screen.success);
                 Assert.True(Session.miniGameSuccess);
-                Assert.False(InSession("River"));
+                Assert.False(TestGame.InSession("River"));
             }
         }
 
@@ -127,8 +120,7 @@ namespace RolePlaying.Tests
         {
             using (TestGame test = new TestGame("Hangman"))
             {
-                test.Press(Keys.Enter);
-                HangmanMinigameScreen screen = Assert.IsType<HangmanMinigameScreen>(test.Top);
+                HangmanMinigameScreen screen = test.Open<HangmanMinigameScreen>();
                 string word = TestGame.Get<string>(screen, "currentWord");
                 test.Press((Keys)char.ToUpperInvariant(word[1]));
                 Assert.Equal(word[1], TestGame.Get<string>(screen, "underscoreWord")[2]);

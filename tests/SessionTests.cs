@@ -21,7 +21,7 @@ namespace RolePlaying.Tests
             Console.SetOut(console);
             try
             {
-                using (TestGame test = new TestGame("Professor", "Nobody", "Librarian"))
+                using (TestGame test = new TestGame("Professor", "Nobody", "Librarian", "Professor"))
                 {
                     QuestNpcScreen professor = Assert.IsType<QuestNpcScreen>(test.Top);
                     Assert.Equal("Professor", professor.TitleText);
@@ -31,9 +31,15 @@ namespace RolePlaying.Tests
                     QuestNpcScreen librarian = Assert.IsType<QuestNpcScreen>(Assert.Single(test.Screens));
                     Assert.Equal("Welcome to the library. Please keep your voice down.", librarian.DialogueText);
                     Assert.Contains("Nobody", console.ToString());
+
+                    // Under a quest he has no line for, the Professor introduces himself.
+                    Session.Quest.Name = "Find the Professor's Wrench";
+                    test.Press(Keys.Escape);
+                    professor = Assert.IsType<QuestNpcScreen>(Assert.Single(test.Screens));
+                    Assert.Equal("Good morning! I am the Professor, and this is my laboratory.", professor.DialogueText);
                     Assert.False(test.Exited);
 
-                    test.Press(Keys.Escape);
+                    test.Press(Keys.RightShift);
                     Assert.Empty(test.Screens);
                     Assert.True(test.Exited);
                 }
@@ -51,8 +57,7 @@ namespace RolePlaying.Tests
             {
                 MinigameScreen minigameScreen = Assert.IsType<MinigameScreen>(test.Top);
                 Assert.Equal("Roman Scholar", minigameScreen.TitleText);
-                test.Press(Keys.Enter);
-                Assert.IsType<HangmanMinigameScreen>(test.Top);
+                test.Open<HangmanMinigameScreen>();
 
                 test.Press(Keys.Escape);
                 AnswerScreen answer = Assert.IsType<AnswerScreen>(test.Top);
@@ -71,8 +76,7 @@ namespace RolePlaying.Tests
         {
             using (TestGame test = new TestGame("Hangman", "Professor"))
             {
-                test.Press(Keys.Enter);
-                HangmanMinigameScreen hangman = Assert.IsType<HangmanMinigameScreen>(test.Top);
+                HangmanMinigameScreen hangman = test.Open<HangmanMinigameScreen>();
                 foreach (char letter in TestGame.Get<string>(hangman, "currentWord").ToUpperInvariant().Distinct())
                 {
                     test.Press((Keys)letter);

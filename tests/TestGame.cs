@@ -73,6 +73,20 @@ namespace RolePlaying.Tests
             Frames(1);
         }
 
+        /// <summary>
+        /// Starts the minigame whose welcome dialogue is on top.
+        /// </summary>
+        public T Open<T>() where T : GameScreen
+        {
+            Press(Keys.Enter);
+            return Assert.IsType<T>(Top);
+        }
+
+        public static bool InSession(string contentName)
+        {
+            return Session.Minigames.Exists(entry => entry.ContentName == contentName);
+        }
+
         public GameScreen[] Screens
         {
             get { return ScreenManager.GetScreens(); }
