@@ -70,7 +70,8 @@ namespace RolePlaying.Tests
         }
 
         /// <summary>
-        /// Turns over the two tiles, then waits for the game to take or turn back the pair.
+        /// Turns over the two tiles, then waits for the game's timer to take or turn back the
+        /// pair.
         /// </summary>
         static void FlipPair(TestGame test, RiverMinigameScreen screen, int[] first, int[] second)
         {
@@ -78,7 +79,11 @@ namespace RolePlaying.Tests
             test.Press(Keys.Space);
             MoveCursor(test, screen, second[0], second[1]);
             test.Press(Keys.Space);
-            Thread.Sleep(1400);
+            Assert.Equal(2, TestGame.Get<int>(screen, "numberFlipped"));
+            for (int wait = 0; wait < 100 && TestGame.Get<int>(screen, "numberFlipped") == 2; wait++)
+            {
+                Thread.Sleep(100);
+            }
             test.Frames(1);
         }
 
