@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Threading;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
 
@@ -29,10 +28,7 @@ namespace RolePlaying.Tests
             {
                 GemMinigameScreen screen = test.Open<GemMinigameScreen>();
                 GemTile[,] board = TestGame.Get<GemTile[,]>(screen, "board");
-                while (screen.EmptySpace())
-                {
-                    Thread.Sleep(100);
-                }
+                TestGame.WaitWhile(screen.EmptySpace);
                 // No two neighbours alike, but for the three gems of type 1.
                 for (int x = 0; x < 8; x++)
                 {
@@ -58,10 +54,7 @@ namespace RolePlaying.Tests
                     new[] { board[0, 2].gemtype, board[1, 2].gemtype, board[2, 2].gemtype, board[2, 3].gemtype });
                 TestGame.Hold();
 
-                for (int wait = 0; wait < 50 && screen.EmptySpace(); wait++)
-                {
-                    Thread.Sleep(100);
-                }
+                TestGame.WaitWhile(screen.EmptySpace);
                 Assert.All(board.Cast<GemTile>(), tile => Assert.InRange(tile.gemtype, 1, 7));
                 // The gems above the cleared ones dropped one row.
                 Assert.Equal(new[] { 2, 4, 4, 6 },
@@ -80,10 +73,7 @@ namespace RolePlaying.Tests
             MoveCursor(test, screen, second[0], second[1]);
             test.Press(Keys.Space);
             Assert.Equal(2, TestGame.Get<int>(screen, "numberFlipped"));
-            for (int wait = 0; wait < 100 && TestGame.Get<int>(screen, "numberFlipped") == 2; wait++)
-            {
-                Thread.Sleep(100);
-            }
+            TestGame.WaitWhile(() => TestGame.Get<int>(screen, "numberFlipped") == 2);
             test.Frames(1);
         }
 

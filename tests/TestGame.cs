@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using RolePlaying;
@@ -80,6 +81,17 @@ namespace RolePlaying.Tests
         {
             Press(Keys.Enter);
             return Assert.IsType<T>(Top);
+        }
+
+        /// <summary>
+        /// Waits, ten seconds at the most, while the minigame's own timers are at work.
+        /// </summary>
+        public static void WaitWhile(Func<bool> condition)
+        {
+            for (int wait = 0; wait < 100 && condition(); wait++)
+            {
+                Thread.Sleep(100);
+            }
         }
 
         public static bool InSession(string contentName)
