@@ -97,6 +97,8 @@ namespace RolePlaying.Tests
                     PickUp(test, screen, player);
                     Assert.Equal(length, player.length);
                 }
+                // The next piece waits at a random spot: it is moved out of the train's way.
+                TestGame.Get<TrainPiece>(screen, "onBoard").rect = Rectangle.Empty;
                 test.Frames(20);
                 Assert.True(player.head.position.X < startX);
 

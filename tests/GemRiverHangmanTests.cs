@@ -111,7 +111,7 @@ namespace RolePlaying.Tests
         }
 
         [Fact]
-        public void HangmanRevealsTypedLettersAndSixWrongLettersLoseIt()
+        public void HangmanRevealsTypedLettersAndSixWrongLettersLoseItForGood()
         {
             using (TestGame test = new TestGame("Hangman"))
             {
@@ -131,6 +131,17 @@ namespace RolePlaying.Tests
                 Assert.True(screen.gameLost());
                 Assert.False(screen.gameWon());
                 Assert.False(screen.success);
+
+                // The word typed after the loss is revealed, but a lost game stays lost.
+                foreach (char letter in word.ToUpperInvariant().Distinct())
+                {
+                    test.Press((Keys)letter);
+                }
+                Assert.DoesNotContain('_', TestGame.Get<string>(screen, "underscoreWord"));
+                Assert.False(screen.gameWon());
+                Assert.False(screen.success);
+                Assert.False(Session.miniGameSuccess);
+                Assert.True(TestGame.InSession("Hangman"));
             }
         }
     }

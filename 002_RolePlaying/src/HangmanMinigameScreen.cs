@@ -235,8 +235,8 @@ namespace RolePlaying
         /// </summary>
         public bool gameWon()
         {
-            // Won once no letter of the word is still hidden.
-            bool won = !underscoreWord.Contains("_");
+            // Won once no letter of the word is still hidden, unless the game is already lost.
+            bool won = !gameLost() && !underscoreWord.Contains("_");
 
             if (won)
             {
