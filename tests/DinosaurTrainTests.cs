@@ -10,6 +10,8 @@ namespace RolePlaying.Tests
     {
         /// <summary>
         /// Opens the dinosaur minigame with every dinosaur and fruit put far off to the right.
+        /// They start at random spots, so one may have reached the player in the frames that
+        /// opened the screen: the player is then given back its start.
         /// </summary>
         static DinosaurMinigameScreen OpenDinosaur(TestGame test)
         {
@@ -22,6 +24,8 @@ namespace RolePlaying.Tests
             {
                 fruit.putFruitAt(5000, 0);
             }
+            TestGame.Set(screen, "player", new DinoPlayer(TestGame.Get<DinoPlayer>(screen, "player").image));
+            TestGame.Set(screen, "pause", false);
             return screen;
         }
 
@@ -90,12 +94,14 @@ namespace RolePlaying.Tests
             {
                 TrainMinigameScreen screen = test.Open<TrainMinigameScreen>();
                 TrainPlayer player = TestGame.Get<TrainPlayer>(screen, "player");
-                Assert.Equal(3, player.length);
+                // The first piece waits at a random spot, which the train may have reached in the
+                // frames that opened the screen: the count starts from the length at this point.
+                int length = player.length;
                 float startX = player.head.position.X;
-                for (int length = 4; length <= 6; length++)
+                for (int picked = 1; picked <= 3; picked++)
                 {
                     PickUp(test, screen, player);
-                    Assert.Equal(length, player.length);
+                    Assert.Equal(length + picked, player.length);
                 }
                 // The next piece waits at a random spot: it is moved out of the train's way.
                 TestGame.Get<TrainPiece>(screen, "onBoard").rect = Rectangle.Empty;
@@ -113,7 +119,7 @@ namespace RolePlaying.Tests
                     Assert.Equal(32, Vector2.Distance(piece.position, piece.prev.position), 2);
                     pieces++;
                 }
-                Assert.Equal(6, pieces);
+                Assert.Equal(length + 3, pieces);
                 Assert.Same(test.Game.Content.Load<Texture2D>(@"TrainMinigame\TrainBody"), piece.getImage());
                 Assert.True(player.IsAlive());
             }
