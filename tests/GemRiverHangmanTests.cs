@@ -1,3 +1,5 @@
+using System;
+using System.Diagnostics;
 using System.Linq;
 using Microsoft.Xna.Framework.Input;
 using Xunit;
@@ -21,25 +23,43 @@ namespace RolePlaying.Tests
             }
         }
 
+        /// <summary>
+        /// Sets a board where no two neighbours are alike, but for the three gems of type 1 in each
+        /// of the given rows: two at its left end and one below the third cell.
+        /// </summary>
+        static void SetBoard(GemTile[,] board, params int[] rows)
+        {
+            for (int x = 0; x < 8; x++)
+            {
+                for (int y = 0; y < 8; y++)
+                {
+                    board[x, y].gemtype = 2 + (x + 2 * y) % 6;
+                }
+            }
+            foreach (int row in rows)
+            {
+                board[0, row].gemtype = 1;
+                board[1, row].gemtype = 1;
+                board[2, row + 1].gemtype = 1;
+            }
+        }
+
         [Fact]
         public void GemSwapLiningUpThreeScoresClearsThemAndTheBoardRefills()
         {
             using (TestGame test = new TestGame("Gem"))
             {
+                Stopwatch watch = Stopwatch.StartNew();
                 GemMinigameScreen screen = test.Open<GemMinigameScreen>();
+                // The start board is drawn at once, and keys wait for its pause to end.
+                test.Press(Keys.Right);
+                Assert.True(watch.ElapsedMilliseconds < 3500);
+                Assert.Equal(0, TestGame.Get<int>(screen, "selectedtilex"));
+                TestGame.WaitWhile(() => DateTime.Now < TestGame.Get<DateTime>(screen, "pauseEnd"));
+
                 GemTile[,] board = TestGame.Get<GemTile[,]>(screen, "board");
                 TestGame.WaitWhile(screen.EmptySpace);
-                // No two neighbours alike, but for the three gems of type 1.
-                for (int x = 0; x < 8; x++)
-                {
-                    for (int y = 0; y < 8; y++)
-                    {
-                        board[x, y].gemtype = 2 + (x + 2 * y) % 6;
-                    }
-                }
-                board[0, 2].gemtype = 1;
-                board[1, 2].gemtype = 1;
-                board[2, 3].gemtype = 1;
+                SetBoard(board, 2);
                 TestGame.Set(screen, "score", 0);
 
                 MoveCursor(test, screen, 2, 2);
@@ -59,6 +79,24 @@ namespace RolePlaying.Tests
                 // The gems above the cleared ones dropped one row.
                 Assert.Equal(new[] { 2, 4, 4, 6 },
                     new[] { board[0, 1].gemtype, board[0, 2].gemtype, board[2, 1].gemtype, board[2, 2].gemtype });
+
+                // A swap while gems still drop leaves the one drop under way to fill every gap.
+                TestGame.WaitWhile(() => TestGame.Get<System.Timers.Timer>(screen, "timer") != null);
+                TestGame.Set(screen, "DROPTIME", 60000);
+                SetBoard(board, 2, 5);
+                MoveCursor(test, screen, 2, 2);
+                test.Press(Keys.Space);
+                test.Press(Keys.Down);
+                test.Press(Keys.Space);
+                System.Timers.Timer drop = TestGame.Get<System.Timers.Timer>(screen, "timer");
+                Assert.NotNull(drop);
+                MoveCursor(test, screen, 2, 5);
+                test.Press(Keys.Space);
+                test.Press(Keys.Down);
+                test.Press(Keys.Space);
+                Assert.Equal(0, board[2, 5].gemtype);
+                Assert.Same(drop, TestGame.Get<System.Timers.Timer>(screen, "timer"));
+                drop.Stop();
             }
         }
 

@@ -62,9 +62,8 @@ namespace RolePlaying
 
         public void HitPlayer(float distFromCenter)
         {
-            // Math.Abs makes the ball always leave the paddle upward, even if a second overlap is
-            // detected. Each paddle hit also adds 0.02 to its speed, e.g. 0.2 becomes -0.22, then
-            // -0.24.
+            // Math.Abs makes the ball always leave the paddle upward. Each paddle hit also adds
+            // 0.02 to its speed, e.g. 0.2 becomes -0.22, then -0.24.
             velocity.Y = -(Math.Abs(velocity.Y) + 0.02f);
             // The offset is added unscaled, so it must be in pixels per millisecond. For example,
             // 0.2 + 0.05 gives 0.25.

@@ -146,7 +146,8 @@ namespace RolePlaying
                 }
             }
 
-            if (ball.CollideWith(player.rect))
+            // Only a falling ball is returned, so a ball still inside the paddle is not hit again.
+            if (ball.CollideWith(player.rect) && ball.velocity.Y > 0)
             {
                 // Only a ball whose centre lies over the paddle gets an angled return. An overlap
                 // at the paddle's ends bounces like a wall.
@@ -166,9 +167,10 @@ namespace RolePlaying
                     ball.HitObject(WALL);
                 }
             }
-            // Side walls sit 5 px in from the screen edges.
-            if (ball.position.X < 5 ||
-                ball.position.X > viewportRect.Width - ball.image.Width - 5)
+            // Side walls sit 5 px in from the screen edges. A ball still in the margin after its
+            // bounce is already leaving, so it is not turned back.
+            if ((ball.position.X < 5 && ball.velocity.X < 0) ||
+                (ball.position.X > viewportRect.Width - ball.image.Width - 5 && ball.velocity.X > 0))
                 ball.HitObject(WALL);
             // Reaching the bottom margin costs a life and replaces the ball with a newly
             // constructed one.
@@ -177,7 +179,7 @@ namespace RolePlaying
                 player.Die();
                 ball = new BreakoutBall(ballImg);
             }
-            if (ball.position.Y < 10)
+            if (ball.position.Y < 10 && ball.velocity.Y < 0)
                 ball.HitObject(CEILING);
             spriteBatch.DrawString(Fonts.HeaderFont, "Lives: " + lives.ToString(), new Vector2(livesDrawPoint.X * viewportRect.Width, livesDrawPoint.Y * viewportRect.Height), Color.Yellow);
 

@@ -26,6 +26,7 @@ namespace RolePlaying
         int chosentiley = -1;
         private int DROPTIME = 250;
         private System.Timers.Timer timer;
+        private DateTime pauseEnd;
         private int GOALSCORE = 100;
         int scoreround;
         List<GemTile> matchtiles = new List<GemTile>();
@@ -94,11 +95,11 @@ namespace RolePlaying
                     board[x, y] = new GemTile(x, y, tilewidth, random);
                 }
             }
-            // Removes any matches in the random start board before play. The score is zeroed after
-            // the pause, so points from this setup pass are not credited to the player.
+            // Removes any matches in the random start board before play. The score is held at zero
+            // until the pause ends, so points from this setup pass are not credited to the player.
             CheckForSet(true);
-            // gives you a pause to see the init board
-            System.Threading.Thread.Sleep(3500);
+            // gives you a pause to see the init board, which is drawn while HandleInput waits it out
+            pauseEnd = DateTime.Now.AddMilliseconds(3500);
             score = 0;
 
             // fit background to window size
@@ -112,81 +113,94 @@ namespace RolePlaying
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
-            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
+            // The drop timer's thread changes the board and score, so Draw reads them under the
+            // board's lock.
+            lock (board) {
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
 
-            // Draw the background first so everything else is drawn in front of it
-            spriteBatch.Draw(backgroundTexture, viewportRect, Color.White);
+                // Draw the background first so everything else is drawn in front of it
+                spriteBatch.Draw(backgroundTexture, viewportRect, Color.White);
 
-            // draw gems second so they are on top
-            GemTile t;
-            for (int i = 0; i < xtiles; i++) {
-                for (int x = 0; x < ytiles; x++) {
-                    t = board[i, x];
-                    // The cursor highlight wins when the cursor sits on the chosen tile.
-                    if (t.selected) {
-                        spriteBatch.Draw(gemTextures[t.gemtype], t.position, Color.White);
-                        spriteBatch.Draw(selected, t.position, Color.White);
-                    } else if (t.chosen) {
-                        spriteBatch.Draw(gemTextures[t.gemtype], t.position, Color.White);
-                        spriteBatch.Draw(chosen, t.position, Color.White);
-                    } else {
-                        spriteBatch.Draw(gemTextures[t.gemtype], t.position, Color.White);
+                // draw gems second so they are on top
+                GemTile t;
+                for (int i = 0; i < xtiles; i++) {
+                    for (int x = 0; x < ytiles; x++) {
+                        t = board[i, x];
+                        // The cursor highlight wins when the cursor sits on the chosen tile.
+                        if (t.selected) {
+                            spriteBatch.Draw(gemTextures[t.gemtype], t.position, Color.White);
+                            spriteBatch.Draw(selected, t.position, Color.White);
+                        } else if (t.chosen) {
+                            spriteBatch.Draw(gemTextures[t.gemtype], t.position, Color.White);
+                            spriteBatch.Draw(chosen, t.position, Color.White);
+                        } else {
+                            spriteBatch.Draw(gemTextures[t.gemtype], t.position, Color.White);
+                        }
                     }
                 }
+
+                spriteBatch.DrawString(Fonts.HeaderFont, "Score: " + score, new Vector2(scoreDrawPoint.X * viewportRect.Width, scoreDrawPoint.Y * viewportRect.Height), Color.Yellow);
+                spriteBatch.DrawString(Fonts.HeaderFont, "Goal: " + GOALSCORE, new Vector2(goalscoreDrawPoint.X * viewportRect.Width, goalscoreDrawPoint.Y * viewportRect.Height), Color.Yellow);
+
+                if (gameWon()) {
+                    spriteBatch.DrawString(Fonts.HeaderFont, "You won! Press RETURN to exit", new Vector2(winDrawPoint.X * viewportRect.Width, winDrawPoint.Y * viewportRect.Height), Color.White);
+                    success = true;
+                }
+
+                spriteBatch.End();
             }
-
-            spriteBatch.DrawString(Fonts.HeaderFont, "Score: " + score, new Vector2(scoreDrawPoint.X * viewportRect.Width, scoreDrawPoint.Y * viewportRect.Height), Color.Yellow);
-            spriteBatch.DrawString(Fonts.HeaderFont, "Goal: " + GOALSCORE, new Vector2(goalscoreDrawPoint.X * viewportRect.Width, goalscoreDrawPoint.Y * viewportRect.Height), Color.Yellow);
-
-            if (gameWon()) {
-                spriteBatch.DrawString(Fonts.HeaderFont, "You won! Press RETURN to exit", new Vector2(winDrawPoint.X * viewportRect.Width, winDrawPoint.Y * viewportRect.Height), Color.White);
-                success = true;
-            }
-
-            spriteBatch.End();
 
             base.Draw(gameTime);
         }
 
         public override void HandleInput()
         {
-            KeyboardState keyboardState = Keyboard.GetState();
+            // Swaps change the board that the drop timer's thread also changes.
+            lock (board) {
+                // Keys do nothing while the start board is shown; its drops score nothing.
+                if (DateTime.Now < pauseEnd) {
+                    score = 0;
+                    return;
+                }
 
-            // allow user to exit with RETURN or the back button at the end of a successful game
-            if (InputManager.IsActionTriggered(InputManager.Action.Ok)) {
-                if (gameWon()) exitGame();
-            } else {
-                // The highlight is cleared before the cursor moves and set again at the new
-                // position, so only one tile is ever marked selected.
-                board[selectedtilex, selectedtiley].selected = false;
+                KeyboardState keyboardState = Keyboard.GetState();
 
-                if (InputManager.IsActionTriggered(InputManager.Action.Back)) {
-                    exitGame();
+                // allow user to exit with RETURN or the back button at the end of a successful game
+                if (InputManager.IsActionTriggered(InputManager.Action.Ok)) {
+                    if (gameWon()) exitGame();
                 } else {
-                    if (!gameWon()) {
-                        if (InputManager.IsActionTriggered(InputManager.Action.MoveCharacterLeft)) {
-                            moveCursorLeft();
-                        }
+                    // The highlight is cleared before the cursor moves and set again at the new
+                    // position, so only one tile is ever marked selected.
+                    board[selectedtilex, selectedtiley].selected = false;
 
-                        if (InputManager.IsActionTriggered(InputManager.Action.MoveCharacterRight)) {
-                            moveCursorRight();
-                        }
+                    if (InputManager.IsActionTriggered(InputManager.Action.Back)) {
+                        exitGame();
+                    } else {
+                        if (!gameWon()) {
+                            if (InputManager.IsActionTriggered(InputManager.Action.MoveCharacterLeft)) {
+                                moveCursorLeft();
+                            }
 
-                        if (InputManager.IsActionTriggered(InputManager.Action.MoveCharacterUp)) {
-                            moveCursorUp();
-                        }
+                            if (InputManager.IsActionTriggered(InputManager.Action.MoveCharacterRight)) {
+                                moveCursorRight();
+                            }
 
-                        if (InputManager.IsActionTriggered(InputManager.Action.MoveCharacterDown)) {
-                            moveCursorDown();
-                        }
+                            if (InputManager.IsActionTriggered(InputManager.Action.MoveCharacterUp)) {
+                                moveCursorUp();
+                            }
 
-                        board[selectedtilex, selectedtiley].selected = true;
+                            if (InputManager.IsActionTriggered(InputManager.Action.MoveCharacterDown)) {
+                                moveCursorDown();
+                            }
 
-                        if (InputManager.IsActionTriggered(InputManager.Action.MiniGameAction)) {
-                            ChooseTile();
+                            board[selectedtilex, selectedtiley].selected = true;
+
+                            if (InputManager.IsActionTriggered(InputManager.Action.MiniGameAction)) {
+                                ChooseTile();
+                            }
                         }
+                        base.HandleInput();
                     }
-                    base.HandleInput();
                 }
             }
         }
@@ -330,7 +344,8 @@ namespace RolePlaying
         }
 
         public void DropTiles() {
-            if (EmptySpace()) {
+            // A drop already under way fills every gap, so a second one is not started.
+            if (EmptySpace() && timer == null) {
                 // AutoReset is false, so each timer fires once; ShiftDown starts the next one
                 // itself while gaps remain.
                 timer = new System.Timers.Timer(DROPTIME);
@@ -342,29 +357,34 @@ namespace RolePlaying
 
         /* shifts down gems into empty spaces */
         public void ShiftDown(object obj, System.Timers.ElapsedEventArgs e) {
-            // Each pass walks every column bottom-up, so everything above the lowest gap falls
-            // exactly one row. One new random gem then enters at the top. Example: column A,B,0,0
-            // (top to bottom) becomes A,B over one gap after a pass.
-            for (int x = 0; x < xtiles; x++) {
-                for (int y = ytiles - 2; y >= 0; y--) {
-                    if (board[x, y + 1].gemtype == 0) {
-                        board[x, y + 1].gemtype = board[x, y].gemtype;
-                        board[x, y].gemtype = 0;
+            // The game thread draws and swaps on the same board, so a pass holds its lock.
+            lock (board) {
+                // This pass is the timer's; a gap left below, or a new match, starts the next one.
+                timer = null;
+                // Each pass walks every column bottom-up, so everything above the lowest gap falls
+                // exactly one row. One new random gem then enters at the top. Example: column A,B,0,0
+                // (top to bottom) becomes A,B over one gap after a pass.
+                for (int x = 0; x < xtiles; x++) {
+                    for (int y = ytiles - 2; y >= 0; y--) {
+                        if (board[x, y + 1].gemtype == 0) {
+                            board[x, y + 1].gemtype = board[x, y].gemtype;
+                            board[x, y].gemtype = 0;
+                        }
                     }
+                    if (board[x, 0].gemtype == 0) board[x, 0].RandomGem();
                 }
-                if (board[x, 0].gemtype == 0) board[x, 0].RandomGem();
-            }
             
-            // Another pass is scheduled every DROPTIME ms until the board is full, which shows as
-            // a step-by-step fall. A full board is rechecked with newround false, so cascades
-            // score at a higher multiplier.
-            if (EmptySpace()) {
-                timer = new System.Timers.Timer(DROPTIME);
-                timer.Elapsed += new System.Timers.ElapsedEventHandler(ShiftDown);
-                timer.AutoReset = false;
-                timer.Start();                
-            } else
-                CheckForSet(false);
+                // Another pass is scheduled every DROPTIME ms until the board is full, which shows as
+                // a step-by-step fall. A full board is rechecked with newround false, so cascades
+                // score at a higher multiplier.
+                if (EmptySpace()) {
+                    timer = new System.Timers.Timer(DROPTIME);
+                    timer.Elapsed += new System.Timers.ElapsedEventHandler(ShiftDown);
+                    timer.AutoReset = false;
+                    timer.Start();                
+                } else
+                    CheckForSet(false);
+            }
         }
 
         // check if any tiles are empty, indicating there was a drop

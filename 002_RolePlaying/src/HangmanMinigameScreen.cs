@@ -217,7 +217,8 @@ namespace RolePlaying
         /// </summary>
         public void UpdateOutsideData()
         {
-            if (score >= 1)
+            // score counts the wrong letters, so the game's result is whether the word was found.
+            if (gameWon())
             {
                 Session.miniGameSuccess = true;
                 success = true;

@@ -337,9 +337,11 @@ namespace RolePlaying
 
             public void resetFlippedTiles()
             {
-                numberFlipped = 0;
+                // The timer's thread calls this, so the count that lets the player flip again is
+                // cleared last, after the pair is turned back.
                 flippedTiles[0].flipped = false;
                 flippedTiles[1].flipped = false;
+                numberFlipped = 0;
             }
 
             public void moveCursorLeft()
