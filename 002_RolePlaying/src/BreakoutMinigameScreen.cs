@@ -150,7 +150,7 @@ namespace RolePlaying
             if (ball.CollideWith(player.rect) && ball.velocity.Y > 0)
             {
                 // Only a ball whose centre lies over the paddle gets an angled return. An overlap
-                // at the paddle's ends bounces like a wall.
+                // at the paddle's ends bounces like a wall while the ball still heads into it.
                 if (ball.position.X + ball.image.Width / 2 > player.position.X &&
                     ball.position.X < player.position.X + player.image.Width)
                 {
@@ -162,7 +162,7 @@ namespace RolePlaying
                     hitAmount /= (float)player.image.Width;
                     ball.HitPlayer(hitAmount);
                 }
-                else
+                else if (ball.velocity.X > 0)
                 {
                     ball.HitObject(WALL);
                 }
