@@ -32,7 +32,7 @@ namespace RolePlayingGameProcessors
     {
         protected override void Write(ContentWriter output, Gear value)
         {
-            output.WriteRawObject<WorldObject>(value as WorldObject);
+            output.WriteRawObject<WorldObject>(value);
         }
     }
 
@@ -41,7 +41,7 @@ namespace RolePlayingGameProcessors
     {
         protected override void Write(ContentWriter output, Character value)
         {
-            output.WriteRawObject<WorldObject>(value as WorldObject);
+            output.WriteRawObject<WorldObject>(value);
         }
     }
 
@@ -50,7 +50,7 @@ namespace RolePlayingGameProcessors
     {
         protected override void Write(ContentWriter output, Player value)
         {
-            output.WriteRawObject<Character>(value as Character);
+            output.WriteRawObject<Character>(value);
         }
     }
 
@@ -59,7 +59,7 @@ namespace RolePlayingGameProcessors
     {
         protected override void Write(ContentWriter output, QuestNpc value)
         {
-            output.WriteRawObject<Character>(value as Character);
+            output.WriteRawObject<Character>(value);
             output.Write(value.IntroductionDialogue);
             output.Write(value.TalkToProfessorDialogue);
             output.Write(value.FindWrenchDialogue);
@@ -97,7 +97,7 @@ namespace RolePlayingGameProcessors
     {
         protected override void Write(ContentWriter output, Quest value)
         {
-            output.WriteRawObject<WorldObject>(value as WorldObject);
+            output.WriteRawObject<WorldObject>(value);
             output.WriteObject(value.CompletionMessage);
         }
     }
@@ -107,7 +107,7 @@ namespace RolePlayingGameProcessors
     {
         protected override void Write(ContentWriter output, Minigame value)
         {
-            output.WriteRawObject<WorldObject>(value as WorldObject);
+            output.WriteRawObject<WorldObject>(value);
             output.Write(value.WelcomeMessage);
             output.Write(value.ShopkeeperTextureName);
         }
@@ -118,7 +118,7 @@ namespace RolePlayingGameProcessors
     {
         protected override void Write(ContentWriter output, Painting value)
         {
-            output.WriteRawObject<WorldObject>(value as WorldObject);
+            output.WriteRawObject<WorldObject>(value);
             output.Write(value.PictureInfo);
             output.Write(value.PictureTextureName);
         }
@@ -129,7 +129,7 @@ namespace RolePlayingGameProcessors
     {
         protected override void Write(ContentWriter output, TMController value)
         {
-            output.WriteRawObject<Gear>(value as Gear);
+            output.WriteRawObject<Gear>(value);
         }
     }
 }

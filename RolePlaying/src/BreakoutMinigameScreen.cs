@@ -159,7 +159,7 @@ namespace RolePlaying
                     // (290 - 250) / 100 = 0.4.
                     float hitAmount = ball.position.X + ball.image.Width / 2 -
                         (player.position.X + player.image.Width / 2);
-                    hitAmount /= (float)player.image.Width;
+                    hitAmount /= player.image.Width;
                     ball.HitPlayer(hitAmount);
                 }
                 else if (ball.velocity.X > 0)
@@ -206,8 +206,6 @@ namespace RolePlaying
 
         public override void HandleInput()
         {
-            KeyboardState keyboardState = Keyboard.GetState();
-
             // Ok leaves at any time, including mid-game. The result is whatever `success` holds at
             // that moment.
             if (InputManager.IsActionTriggered(InputManager.Action.Ok))

@@ -216,8 +216,6 @@ namespace RolePlaying
 
         public override void HandleInput()
         {
-            KeyboardState keyState = Keyboard.GetState();
-
             // Confirming exits at any time, even mid-shot or before the game ends.
             if (InputManager.IsActionTriggered(InputManager.Action.Ok))
             {

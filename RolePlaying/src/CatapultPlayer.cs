@@ -47,11 +47,8 @@ namespace RolePlaying
             velocity.X = movement;
         }
 
-        public void putEnemy(float newx_, float newy_)
+        public void putEnemy(float newx, float newy)
         {
-            float newx = newx_;
-            float newy = newy_;
-
             position = new Vector2(newx, newy);
             rect = new Rectangle((int)position.X, (int)position.Y, image.Width, image.Height);
         }

@@ -259,8 +259,6 @@ namespace RolePlaying
         /// </summary>
         public override void HandleInput()
         {
-            KeyboardState currentKeyboardState = Keyboard.GetState();
-
             // Ok is checked first, so an exit frame applies no movement and skips the base input
             // handling.
             if (InputManager.IsActionTriggered(InputManager.Action.Ok))
@@ -324,8 +322,7 @@ namespace RolePlaying
         public bool gameLost()
         {
             // Make sure the player has not lost the game
-            bool state = !player.IsAlive();
-            return state;
+            return !player.IsAlive();
         }
 
         /// <summary>

@@ -163,8 +163,6 @@ namespace RolePlaying
                     return;
                 }
 
-                KeyboardState keyboardState = Keyboard.GetState();
-
                 // allow user to exit with RETURN or the back button at the end of a successful game
                 if (InputManager.IsActionTriggered(InputManager.Action.Ok)) {
                     if (gameWon()) exitGame();

@@ -254,9 +254,7 @@ namespace RolePlaying
         public bool gameLost()
         {
             // Lost once six different wrong letters have been typed.
-            bool lost = score >= 6;
-           
-           return lost;
+            return score >= 6;
         }
 
         /// <summary>
@@ -315,8 +313,7 @@ namespace RolePlaying
                     // add to the score.
                     if (currentKey.Length == 1)
                     {
-                        char[] charToAdd = currentKey.ToCharArray();
-                        char missedLetter = charToAdd[0];
+                        char missedLetter = currentKey[0];
                         // A letter already in missed is not added again. This keeps a held or
                         // repeated wrong key from raising the score more than once.
                         if (!missed.Contains(missedLetter))

@@ -203,8 +203,6 @@ namespace RolePlaying
             /// </summary>
             public override void HandleInput()
             {
-                KeyboardState keyboardState = Keyboard.GetState();
-
                 // Ok leaves only after a win. Otherwise it is ignored and the frame's movement and
                 // flipping are skipped.
                 if (InputManager.IsActionTriggered(InputManager.Action.Ok))

@@ -405,7 +405,6 @@ namespace RolePlaying
             /// </summary>
             public override void HandleInput()
             {
-                KeyboardState keyboardState = Keyboard.GetState();
                 //player should always have ammo since it's not used up
                 if (player.hasAmmo)
                 {

@@ -65,18 +65,13 @@ namespace RolePlaying
         /// </summary>
         public void putEnemyAt(Point shooter)
         {
-            float xpos = shooter.X;
-            float ypos = shooter.Y;
-            position = new Vector2(xpos,ypos);
+            position = new Vector2(shooter.X, shooter.Y);
             rect = new Rectangle((int)position.X, (int)position.Y, image.Width, image.Height);
             alive = true;
         }
 
         public void bossPut(Point shooter, int pos)
         {
-
-            float xpos = shooter.X;
-            float ypos = shooter.Y;
             // pos 0 drifts left, 1 goes straight and 2 drifts right. Any other value goes
             // straight, and Y velocity is never changed here.
             switch (pos)
@@ -95,7 +90,7 @@ namespace RolePlaying
                     break;
 
             }
-            position = new Vector2(xpos, ypos);
+            position = new Vector2(shooter.X, shooter.Y);
             rect = new Rectangle((int)position.X, (int)position.Y, image.Width, image.Height);
             alive = true;
         }

@@ -187,7 +187,6 @@ namespace RolePlaying
 
         public override void HandleInput()
         {
-            KeyboardState keyboardState = Keyboard.GetState();
             // Rebuilt on each call, so only one axis is ever non-zero. Priority when several are
             // held is up, down, left, right.
             Vector2 vel = new Vector2(0, 0);

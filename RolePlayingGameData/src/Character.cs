@@ -12,7 +12,7 @@ namespace RolePlayingGameData
             protected override Character Read(ContentReader input, Character existingInstance)
             {
                 Character character = existingInstance;
-                input.ReadRawObject<WorldObject>(character as WorldObject);
+                input.ReadRawObject<WorldObject>(character);
                 return character;
             }
         }

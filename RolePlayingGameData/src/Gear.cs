@@ -12,7 +12,7 @@ namespace RolePlayingGameData
             protected override Gear Read(ContentReader input, Gear existingInstance)
             {
                 Gear gear = existingInstance;
-                input.ReadRawObject<WorldObject>(gear as WorldObject);
+                input.ReadRawObject<WorldObject>(gear);
                 return gear;
             }
         }

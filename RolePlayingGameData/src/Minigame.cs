@@ -62,7 +62,7 @@ namespace RolePlayingGameData
                 {
                     minigame = new Minigame();
                 }
-                input.ReadRawObject<WorldObject>(minigame as WorldObject);
+                input.ReadRawObject<WorldObject>(minigame);
                 minigame.WelcomeMessage = input.ReadString();
                 // Only the name is read here; ShopkeeperTexture stays null until something assigns
                 // it.

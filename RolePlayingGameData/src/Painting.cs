@@ -43,7 +43,7 @@ namespace RolePlayingGameData
 
                 // Base fields are read first because the fields below follow them in the stored
                 // stream order.
-                input.ReadRawObject<WorldObject>(painting as WorldObject);
+                input.ReadRawObject<WorldObject>(painting);
                 painting.PictureInfo = input.ReadString();
                 painting.PictureTextureName = input.ReadString();
                 // The texture name is taken relative to the Textures\Paintings content folder, so

@@ -28,7 +28,7 @@ namespace RolePlayingGameData
                 {
                     player = new Player();
                 }
-                input.ReadRawObject<Character>(player as Character);
+                input.ReadRawObject<Character>(player);
                 return player;
             }
         }

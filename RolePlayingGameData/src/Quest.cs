@@ -43,7 +43,7 @@ namespace RolePlayingGameData
                 {
                     quest = new Quest();
                 }
-                input.ReadRawObject<WorldObject>(quest as WorldObject);
+                input.ReadRawObject<WorldObject>(quest);
                 quest.CompletionMessage = input.ReadObject<List<string>>();
                 return quest;
             }

@@ -83,7 +83,7 @@ namespace RolePlayingGameData
                 {
                     questNpc = new QuestNpc();
                 }
-                input.ReadRawObject<Character>(questNpc as Character);
+                input.ReadRawObject<Character>(questNpc);
                 questNpc.IntroductionDialogue = input.ReadString();
                 questNpc.TalkToProfessorDialogue = input.ReadString();
                 questNpc.FindWrenchDialogue = input.ReadString();

@@ -19,7 +19,7 @@ namespace RolePlayingGameData
                 }
                 // Reads every field through the base reader, leaving nothing else in the stream
                 // for this type.
-                input.ReadRawObject<Gear>(tmController as Gear);
+                input.ReadRawObject<Gear>(tmController);
                 return tmController;
             }
         }
