@@ -86,7 +86,7 @@ namespace RolePlaying.Tests
                 foreach (SpaceEnemy enemy in enemies)
                 {
                     Assert.False(boss.alive);
-                    player.missile.putEnemyAt(enemy.rect.Center);
+                    player.missile.putMissileAt(enemy.rect.Center);
                     test.Frames(1);
                     Assert.False(enemy.alive);
                 }
@@ -96,7 +96,7 @@ namespace RolePlaying.Tests
                 for (int lives = 2; lives >= 0; lives--)
                 {
                     Assert.False(screen.success);
-                    player.missile.putEnemyAt(boss.rect.Center);
+                    player.missile.putMissileAt(boss.rect.Center);
                     test.Frames(1);
                     Assert.Equal(lives, boss.lives);
                     Assert.Equal(lives > 0, boss.alive);
@@ -125,7 +125,7 @@ namespace RolePlaying.Tests
                     int lives = player.lives;
                     Assert.False(screen.gameLost());
                     shooter.fire(shooter.image);
-                    shooter.missile.putEnemyAt(player.rect.Center);
+                    shooter.missile.putMissileAt(player.rect.Center);
                     test.Frames(1);
                     Assert.True(player.lives < lives);
                 }

@@ -70,7 +70,7 @@ namespace RolePlaying.Tests
                 CatapultEnemy enemy = TestGame.Get<CatapultEnemy>(screen, "enemy");
                 TestGame.Set(screen, "myTurn", false);
                 // The mirror of the throw that hits the enemy.
-                enemy.missile.putEnemyAt(new Point((int)enemy.position.X - 16, (int)enemy.position.Y - 16), 135, 69);
+                enemy.missile.putMissileAt(new Point((int)enemy.position.X - 16, (int)enemy.position.Y - 16), 135, 69);
                 Fly(test, screen, enemy.missile);
 
                 Assert.False(player.isAlive());

@@ -40,7 +40,7 @@ namespace RolePlaying
         /// Launches the boulder from start: angle in degrees from the right (over 90 throws left),
         /// power 0 to 100, each point of power 0.01 pixels per millisecond.
         /// </summary>
-        public void putEnemyAt(Point start, float angle, float power)
+        public void putMissileAt(Point start, float angle, float power)
         {
             float speed = power / 100f;
             float radians = MathHelper.ToRadians(angle);

@@ -64,7 +64,7 @@ namespace RolePlaying
             {
                 Point missileStartLocation = new Point((int)position.X - missileImage.Width, (int)position.Y - missileImage.Height);
                 missile = new CannonMissile(missileImage, missileStartLocation);
-                missile.putEnemyAt(missileStartLocation, 180 - random.Next(40, 61), random.Next(60, 81));
+                missile.putMissileAt(missileStartLocation, 180 - random.Next(40, 61), random.Next(60, 81));
             }
         }
 

@@ -83,7 +83,7 @@ namespace RolePlaying
             enemy = new CatapultEnemy(content.Load<Texture2D>("CatapultMinigame\\trebuchet_right"), missile);
             line = content.Load<Texture2D>("CatapultMinigame\\line");
             wall = new CatapultWall(content.Load<Texture2D>("CatapultMinigame\\wall_actual"));
-            wall.putEnemyAt(new Point(viewportRect.Width / 2 - 25, viewportRect.Height / 2));
+            wall.putWallAt(new Point(viewportRect.Width / 2 - 25, viewportRect.Height / 2));
 
             // The enemy tries to keep this starting gap to the player for the whole game.
             idealDist = enemy.position.X - player.position.X;

@@ -47,7 +47,7 @@ namespace RolePlaying
             velocity.X = movement;
         }
 
-        public void putEnemy(float newx, float newy)
+        public void putPlayerAt(float newx, float newy)
         {
             position = new Vector2(newx, newy);
             rect = new Rectangle((int)position.X, (int)position.Y, image.Width, image.Height);
@@ -110,7 +110,7 @@ namespace RolePlaying
                 Point missileStartLocation = new Point((int)position.X + image.Width, (int)position.Y - missileImage.Height);
                 missile = new CannonMissile(missileImage, missileStartLocation);
 
-                missile.putEnemyAt(missileStartLocation, angle, power);
+                missile.putMissileAt(missileStartLocation, angle, power);
                 // Stays false until the missile ends, so only one shot can exist at a time.
                 hasAmmo = false;
             }            

@@ -17,7 +17,7 @@ namespace RolePlaying
             image = wallImage;
         }
 
-        public void putEnemyAt(Point location)
+        public void putWallAt(Point location)
         {
             position = new Vector2(location.X, location.Y);
             rect = new Rectangle(location.X, location.Y, image.Width, image.Height);

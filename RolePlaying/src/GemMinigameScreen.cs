@@ -123,9 +123,9 @@ namespace RolePlaying
 
                 // draw gems second so they are on top
                 GemTile t;
-                for (int i = 0; i < xtiles; i++) {
-                    for (int x = 0; x < ytiles; x++) {
-                        t = board[i, x];
+                for (int x = 0; x < xtiles; x++) {
+                    for (int y = 0; y < ytiles; y++) {
+                        t = board[x, y];
                         // The cursor highlight wins when the cursor sits on the chosen tile.
                         if (t.selected) {
                             spriteBatch.Draw(gemTextures[t.gemtype], t.position, Color.White);

@@ -70,7 +70,7 @@ namespace RolePlaying
             {
                 Point shooter = new Point((int)position.X + image.Width / 2, (int)position.Y + image.Height);
                 missile = new SpaceMissile(missileImage, shooter);
-                missile.putEnemyAt(shooter);
+                missile.putMissileAt(shooter);
             }
         }
     }

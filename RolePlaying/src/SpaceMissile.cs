@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework.Graphics;
 namespace RolePlaying
 {
     /// <summary>
-    /// Missile or enemy sprite for the space-shooter mini-game. It moves like BreakoutBall, and
+    /// Missile for the space-shooter mini-game. It moves like BreakoutBall, and
     /// negative Y is up.
     /// </summary>
     class SpaceMissile
@@ -25,11 +25,11 @@ namespace RolePlaying
         static Vector2 bossVelocity = new Vector2(0.1f, -0.5f);
         Random random = new Random();
         /// <summary>
-        /// Starts dead at the origin until putEnemyAt places and activates it.
+        /// Starts dead at the origin until putMissileAt places and activates it.
         /// </summary>
-        public SpaceMissile(Texture2D enemyImage)
+        public SpaceMissile(Texture2D missileImage)
         {
-            image = enemyImage;
+            image = missileImage;
             position = Vector2.Zero;
             rect = new Rectangle((int)position.X, (int)position.Y, image.Width, image.Height);
             alive = false;
@@ -63,7 +63,7 @@ namespace RolePlaying
         /// <summary>
         /// Places the sprite at the shooter and activates it, keeping its current velocity.
         /// </summary>
-        public void putEnemyAt(Point shooter)
+        public void putMissileAt(Point shooter)
         {
             position = new Vector2(shooter.X, shooter.Y);
             rect = new Rectangle((int)position.X, (int)position.Y, image.Width, image.Height);

@@ -72,7 +72,7 @@ namespace RolePlaying
             {
                 Point shooter = new Point((int)position.X + image.Width / 2, (int)position.Y);
                 missile = new SpaceMissile(missileImage, shooter);
-                missile.putEnemyAt(shooter);
+                missile.putMissileAt(shooter);
             }
         }
     }

@@ -91,10 +91,10 @@ namespace RolePlaying
                 trainImgBody, trainImgBodyUp, trainImgBodyRight, trainImgBodyDown);
             // Must run after the player and body textures exist, because placement checks overlap
             // with the train and sizes with the body image.
-            place_on();
+            placeOnBoard();
             timeToMove = minMoveTime;
         }
-        private void place_on()
+        private void placeOnBoard()
         {
             
             Vector2 spot;
@@ -113,7 +113,7 @@ namespace RolePlaying
             {
                 if (curr.collideWith(onBoard.rect))
                 {
-                    place_on();
+                    placeOnBoard();
                     break;
                 }
             }
@@ -142,7 +142,7 @@ namespace RolePlaying
             if (player.collideWith(onBoard.rect))
             {
                 player.Score();
-                place_on();
+                placeOnBoard();
             }
             spriteBatch.Draw(onBoard.getImage(), new Vector2(onBoard.position.X, onBoard.position.Y), Color.White);
 
