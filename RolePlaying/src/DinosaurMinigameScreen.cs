@@ -107,9 +107,7 @@ namespace RolePlaying
             enemies = new DinoDinosaur[maxEnemies];
             for (int i = 0; i < maxEnemies; i++)
             {
-                // The bound must match the length of dinosaurNames (6), or the index falls outside
-                // the array.
-                int rand = random.Next(6);
+                int rand = random.Next(dinosaurNames.Length);
                 int XPos = random.Next(1000);
                 int YPos = random.Next(1000);
                 // ContentManager caches by asset name, so repeated picks of one name share a
@@ -128,8 +126,7 @@ namespace RolePlaying
             fruits = new DinoFruit[maxFruits];
             for (int i = 0; i < maxFruits; i++)
             {
-                // The bound must match the length of fruitNames (5).
-                int rand = random.Next(5);
+                int rand = random.Next(fruitNames.Length);
                 int XPos = random.Next(1000);
                 int YPos = random.Next(1000);
                 fruits[i] = new DinoFruit(content.Load<Texture2D>(
